@@ -9,11 +9,8 @@ namespace Titanium.RIAGenerator.Generator
     using System.ServiceModel.DomainServices.Server;
 
     using Microsoft.ServiceModel.DomainServices.Tools;
-    using Microsoft.ServiceModel.DomainServices.Tools.ReflectionModel;
-    using Microsoft.ServiceModel.DomainServices.Tools.SharedTypes;
     using Microsoft.ServiceModel.DomainServices.Tools.TextTemplate;
     using Microsoft.ServiceModel.DomainServices.Tools.TextTemplate.CSharpGenerators;
-    using Microsoft.ServiceModel.DomainServices.Tools.TextTemplate.VisualBasicGenerators;
 
     using Titanium.RIAGenerator.Generator.XmlComment;
 

@@ -9,13 +9,11 @@ namespace Titanium.RIAGenerator.Generator
     using System.ServiceModel.DomainServices.Server;
 
     using Microsoft.ServiceModel.DomainServices.Tools;
-    using Microsoft.ServiceModel.DomainServices.Tools.SharedTypes;
     using Microsoft.ServiceModel.DomainServices.Tools.TextTemplate;
     using Microsoft.ServiceModel.DomainServices.Tools.TextTemplate.CSharpGenerators;
 
     using Titanium.RIAGenerator.Configuration;
     using Titanium.RIAGenerator.Generator.XmlComment;
-    using Titanium.RIAGenerator.Helpers;
 
     #endregion
 
