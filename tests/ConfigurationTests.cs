@@ -126,7 +126,7 @@ namespace Tests
             AppConfig.Write("TestSetting", "one");
             AppConfig.Write("TestSetting", "two");
             Assert.Equal("two", AppConfig.Read("TestSetting"));
-            var saved = XDocument.Load(ConfigurationFile).Descendants("add").Where(a => a.Attribute("key").Value == "TestSetting");
+            var saved = XDocument.Load(ConfigurationFile).Descendants("appSettings").Elements("add").Where(a => a.Attribute("key").Value == "TestSetting");
             Assert.Equal("two", saved.Single().Attribute("value").Value);
         }
     }

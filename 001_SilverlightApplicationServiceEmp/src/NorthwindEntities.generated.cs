@@ -1,3 +1,8 @@
+// The model's mapping: the entity classes' assembly, and each association the navigation properties name.
+[assembly: global::System.Data.Objects.DataClasses.EdmSchemaAttribute()]
+[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("NorthwindModelEmployee", "FK_Employees_Employees", "Employees", global::System.Data.Metadata.Edm.RelationshipMultiplicity.ZeroOrOne, typeof(SilverlightApplication.Service.Employee.Employee), "Employees1", global::System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(SilverlightApplication.Service.Employee.Employee), true)]
+[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("NorthwindModelEmployee", "FK_EmployeeTerritories_Employees", "Employees", global::System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(SilverlightApplication.Service.Employee.Employee), "EmployeeTerritories", global::System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(SilverlightApplication.Service.Employee.EmployeeTerritory), true)]
+
 namespace SilverlightApplication.Service.Employee
 {
     using System.Data.EntityClient;
