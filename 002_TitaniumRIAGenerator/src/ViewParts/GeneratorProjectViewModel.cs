@@ -55,7 +55,7 @@ namespace Titanium.RIAGenerator.ViewParts
                 if (projectGeneratorElement != value)
                 {
                     projectGeneratorElement = value;
-                    RaisePropertyChanged("ConfigurationElement");
+                    RaisePropertyChanged("ProjectGeneratorElement");
                     projectGeneratorElement.ProjectGeneratorSolutionChanged += s =>
                     {
                         this.Solution = s;
@@ -162,7 +162,7 @@ namespace Titanium.RIAGenerator.ViewParts
                     if (AssemblyPath != null)
                         AssemblyPath = AssemblyPath.Replace(oldValueText, newValueText);
 
-                    RaisePropertyChanged("AssemblyGenerationMode");
+                    RaisePropertyChanged("AssemblyGeneratedMode");
                     RaiseDirtyChange(true);
                 }
             }
@@ -530,7 +530,7 @@ namespace Titanium.RIAGenerator.ViewParts
         public event GeneratedProjectNameChangedEventHandler GeneratedProjectNameChanged;
         public void RaiseGeneratedProjectNameChanged(string name)
         {
-            RaisePropertyChanged("GeneratedCodeNameSpace");
+            RaisePropertyChanged("GeneratedCodeNamespace");
             RaisePropertyChanged("GeneratedCodeLastFolder");
             if (GeneratedProjectNameChanged != null)
                 GeneratedProjectNameChanged(name);
