@@ -38,12 +38,16 @@ namespace Tests
 
             string employees = ((ObjectQuery<Employee>)service.GetEmployees().Where(e => e.City == "London").OrderBy(e => e.LastName)).ToTraceString();
             string territories = ((ObjectQuery<EmployeeTerritory>)service.GetEmployeeTerritories().Where(t => t.EmployeeID == 5)).ToTraceString();
+            string page = ((ObjectQuery<Employee>)service.GetEmployees().Where(e => e.Notes.IndexOf("BA") > 0).OrderBy(e => e.HireDate).Skip(2).Take(3)).ToTraceString();
 
             Assert.Contains("FROM [dbo].[Employees]", employees);
             Assert.Contains("WHERE N'London' = [Extent1].[City]", employees);
             Assert.Contains("ORDER BY [Extent1].[LastName]", employees);
             Assert.Contains("FROM [dbo].[EmployeeTerritories]", territories);
             Assert.Contains("WHERE 5 = [Extent1].[EmployeeID]", territories);
+            Assert.Contains("SELECT TOP (3)", page);
+            Assert.Contains("row_number() OVER (ORDER BY [Extent1].[HireDate] ASC)", page);
+            Assert.Contains("CHARINDEX(N'BA', [Extent1].[Notes])", page);
         }
 
         [Fact]
