@@ -152,5 +152,13 @@ namespace Tests
             Assert.Null(provider.GetPropertyComments(TypeDescriptor.GetProperties(typeof(Uri))["Host"]));
             Assert.Null(provider.GetClassComments(typeof(Uri)));
         }
+
+        [Fact]
+        public void XmlCommentsProviderReadsADocumentationFileThatAnotherReaderHoldsOpen()
+        {
+            string documentation = Expand(@"{SolutionFolder}\001_SilverlightApplicationServiceEmp\src\Documentation");
+            using (File.OpenRead(documentation + @"\SilverlightApplication.Service.Employee.XML"))
+                Assert.Contains("No Metadata Documentation available.", new XmlCommentsProvider(typeof(Employee), documentation).GetClassComments(typeof(Employee)));
+        }
     }
 }

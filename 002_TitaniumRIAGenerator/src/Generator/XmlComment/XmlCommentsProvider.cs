@@ -18,13 +18,14 @@ namespace Titanium.RIAGenerator.Generator.XmlComment
 
         /// <summary>
         /// The file is path plus "\", the assembly's simple name and ".XML". For example "bin" and
-        /// assembly "Shop" give "bin\Shop.XML". FileMode.Open throws if it is absent.
+        /// assembly "Shop" give "bin\Shop.XML". FileMode.Open throws if it is absent. It is only
+        /// read, so a read-only file, or one another process holds open, still loads.
         /// </summary>
         public XmlCommentsProvider(Type classType, string path)
         {
             string file = string.Format(path +"\\{0}.XML", classType.Assembly.GetName().Name);
 
-            using (var reader = new FileStream(file, FileMode.Open))
+            using (var reader = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 var baseRes = XElement.Load(reader);
                 comments = baseRes;
