@@ -92,14 +92,20 @@ namespace Titanium.RIAGenerator.ViewParts
                 if (value == null)
                 {
                     // Items[0] is the menu tab added in Initialize. Clearing and re-adding it
-                    // keeps the menu as the only tab. In this branch the selected field is left
-                    // unchanged and no change is raised.
+                    // keeps the menu as the only tab. The selection is cleared too, so selecting
+                    // the same solution again rebuilds its tabs.
+                    selectedSolutionGeneratorElement = null;
+                    RaisePropertyChanged("SelectedSolutionGeneratorElement");
+                    addProjectCommand.RaiseCanExecuteChanged();
                     MenuTabItem = mainWindow.GeneratorProjectTabControl.Items[0];
                     mainWindow.GeneratorProjectTabControl.Items.Clear();
                     mainWindow.GeneratorProjectTabControl.Items.Add(MenuTabItem);
                     mainWindow.GeneratorProjectTabControl.SelectedIndex = 0;
                     ProjectGeneratorViewModelCollection.Clear();
                     ProjectGeneratorElementCollection.Clear();
+                    generateAllCommand.RaiseCanExecuteChanged();
+                    lockAllCommand.RaiseCanExecuteChanged();
+                    saveAllCommand.RaiseCanExecuteChanged();
                 }
                 else if (selectedSolutionGeneratorElement != value)
                 {
@@ -213,10 +219,17 @@ namespace Titanium.RIAGenerator.ViewParts
         private void InitializeCommands()
         {
             // Bulk commands are disabled while the worker runs. RunWorkerAsync throws if called on
-            // a busy worker.
+            // a busy worker. The worker gets a snapshot of the entries, so selecting another
+            // solution or adding an entry meanwhile does not change the set it generates.
             generateAllCommand = new DelegateCommand<object>(
                 new Action<object>(
-                    o => backgroundWorkerGenerateCode.RunWorkerAsync()),
+                    o =>
+                    {
+                        backgroundWorkerGenerateCode.RunWorkerAsync(ProjectGeneratorViewModelCollection.ToList());
+                        generateAllCommand.RaiseCanExecuteChanged();
+                        saveAllCommand.RaiseCanExecuteChanged();
+                        lockAllCommand.RaiseCanExecuteChanged();
+                    }),
                     o => !backgroundWorkerGenerateCode.IsBusy && ProjectGeneratorViewModelCollection.Any(
                         (pg) => !pg.IsLocked && !pg.IsDirty));
 
@@ -230,11 +243,11 @@ namespace Titanium.RIAGenerator.ViewParts
 
             lockAllCommand = new DelegateCommand<object>(o =>
             {
-                // The flag is read once before the loop. Each LockCommand raises LockedChanged,
+                // The state is read once before the loop. Each LockCommand raises LockedChanged,
                 // which recomputes IsAllLocked part way through, so every entry must get the same
                 // target value. Together this toggles all saved entries: if all are locked they
                 // are unlocked, otherwise they are locked.
-                var isalllocked = IsAllLocked;
+                var isalllocked = ProjectGeneratorViewModelCollection.Where(pg => !pg.IsDirty).All(pg => pg.IsLocked);
                 // Dirty entries are skipped, so locking never applies to unsaved settings.
                 ProjectGeneratorViewModelCollection.Where(pg => !pg.IsDirty).ToList().ForEach(pgvm => pgvm.LockCommand.Execute(!isalllocked));
             } ,
@@ -298,11 +311,15 @@ namespace Titanium.RIAGenerator.ViewParts
                                 ProjectGeneratorViewModelCollection.Remove(gp);
                                 mainwindow.GeneratorProjectTabControl.Items.Remove(gp.TabItem);
                                 AppConfig.RemoveProjectGenerator(gp.ProjectGeneratorElement);
+                                IsAllLocked = ProjectGeneratorViewModelCollection.All(pg => pg.IsLocked);
+                                generateAllCommand.RaiseCanExecuteChanged();
+                                saveAllCommand.RaiseCanExecuteChanged();
+                                lockAllCommand.RaiseCanExecuteChanged();
                             };
 
                    
                     // Generate All depends on lock state. IsAllLocked is kept equal to "every
-                    // entry is locked", and Lock All reads it to decide which way to toggle.
+                    // entry is locked", which the Lock all box shows.
                     gpvm.LockedChanged += () =>
                         {
                             generateAllCommand.RaiseCanExecuteChanged();
@@ -378,14 +395,18 @@ namespace Titanium.RIAGenerator.ViewParts
                     AppConfig.UpdateProjectGenerator(pgc.ProjectGeneratorElement);
                     pgc.RaiseGeneratedProjectNameChanged(pgc.ProjectGeneratorName);
                 });
+                generateAllCommand.RaiseCanExecuteChanged();
+                saveAllCommand.RaiseCanExecuteChanged();
+                lockAllCommand.RaiseCanExecuteChanged();
             };
         }
 
         private void GenerateAllCode(object sender, DoWorkEventArgs e)
         {
+            List<GeneratorProjectViewModel> projectGeneratorViewModels = (List<GeneratorProjectViewModel>)e.Argument;
             // Messages are cleared on every entry, locked ones included, so no entry shows a
             // result from an earlier run.
-            ProjectGeneratorViewModelCollection.ToList().ForEach(pgc =>
+            projectGeneratorViewModels.ForEach(pgc =>
                                                                      {
                                                                          pgc.SuccessMessage = String.Empty;
                                                                          pgc.SuccessMessageIconVisibility = false;
@@ -400,11 +421,11 @@ namespace Titanium.RIAGenerator.ViewParts
             // for a total of 99. Dirty entries count toward the divisor but are not generated. The
             // divisor is at least 1 whenever GenerateAllCommand can run, because its can-execute
             // check requires one unlocked, non-dirty entry.
-            int percentperpg = 100 / ProjectGeneratorViewModelCollection.Count(pg => pg.IsLocked == false);
+            int percentperpg = 100 / projectGeneratorViewModels.Count(pg => pg.IsLocked == false);
 
             // Only entries that are unlocked and saved get generated. This is the same condition
             // that enables GenerateAllCommand.
-            ProjectGeneratorViewModelCollection.Where(pg => !pg.IsLocked && !pg.IsDirty).ToList().ForEach(
+            projectGeneratorViewModels.Where(pg => !pg.IsLocked && !pg.IsDirty).ToList().ForEach(
                 pgc =>
                     {
                         pgc.GenerateCode(this, e);

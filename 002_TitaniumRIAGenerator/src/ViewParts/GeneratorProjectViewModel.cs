@@ -573,10 +573,13 @@ namespace Titanium.RIAGenerator.ViewParts
         public void InitializeCommands()
         {
             // Generation is blocked while the project is dirty, so only saved settings are
-            // generated.
+            // generated. Once the worker starts, the commands that wait for it are disabled.
             generateCommand = new DelegateCommand<object>(o =>
             {
                 backgroundWorker.RunWorkerAsync();
+                generateCommand.RaiseCanExecuteChanged();
+                saveConfigCommand.RaiseCanExecuteChanged();
+                lockCommand.RaiseCanExecuteChanged();
             },
             o => !backgroundWorker.IsBusy && !this.IsLocked && !IsDirty);
 
@@ -695,10 +698,12 @@ namespace Titanium.RIAGenerator.ViewParts
                 else
                 {
                     string systemFolder = System.Environment.GetEnvironmentVariable("WINDIR");
-                    System.Diagnostics.Process prc = new System.Diagnostics.Process();
-                    prc.StartInfo.FileName = systemFolder + "\\explorer.exe";
-                    prc.StartInfo.Arguments = path;
-                    prc.Start();
+                    using (System.Diagnostics.Process prc = new System.Diagnostics.Process())
+                    {
+                        prc.StartInfo.FileName = systemFolder + "\\explorer.exe";
+                        prc.StartInfo.Arguments = path;
+                        prc.Start();
+                    }
                 }
             });
         }
