@@ -71,6 +71,8 @@ namespace Titanium.RIAGenerator.Controls
             Window.Top = Y;
             Window.Width = Width;
             Window.Height = Height;
+            // Closing the window shuts its dispatcher down, so this thread ends with it.
+            Window.Closed += (s, e) => Window.Dispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
             Window.Show();
             // Runs the message loop, which keeps this thread alive until its dispatcher is shut
             // down.

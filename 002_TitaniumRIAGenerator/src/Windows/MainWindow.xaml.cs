@@ -38,8 +38,8 @@ namespace Titanium.RIAGenerator.Windows
                     AppConfig.RemoveProjectGenerators(pgenerators);
                 };
 
-            // The window has no chrome, so dragging the menu strip moves it.
-            MenuGrid.MouseDown += (s, e) => DragMove();
+            // The window has no chrome, so dragging the menu strip with the left button moves it.
+            MenuGrid.MouseLeftButtonDown += (s, e) => DragMove();
             InitializeMenu();
         }
     }
