@@ -13,15 +13,15 @@ namespace Titanium.RIAGenerator.Commons
 		}
 
 		/// <summary>
-		/// element needs a public parameterless constructor and must be a TView; the view's
+		/// viewType needs a public parameterless constructor and must be a TView; the view's
 		/// DataContext becomes this.
 		/// </summary>
-		public ViewModel(System.Type element)
+		public ViewModel(System.Type viewType)
 		{
-			FrameworkElement element_ = (FrameworkElement)System.Activator.CreateInstance(element);
-			if (element_ != null)
-				element_.DataContext = this;
-			this.View = (TView)(object)element_;
+			FrameworkElement frameworkElement = (FrameworkElement)System.Activator.CreateInstance(viewType);
+			if (frameworkElement != null)
+				frameworkElement.DataContext = this;
+			this.View = (TView)(object)frameworkElement;
 		}
 	}
 }

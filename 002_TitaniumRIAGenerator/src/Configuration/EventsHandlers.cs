@@ -14,6 +14,6 @@ namespace Titanium.RIAGenerator.ViewParts
     /// project changes.
     /// </summary>
     public delegate void ProjectGeneratorRemovedEventHandler(GeneratorProjectViewModel gp);
-    public delegate void GeneratedProjectNameChangedEventHandler(string codenamepace);
+    public delegate void GeneratedProjectNameChangedEventHandler(string projectGeneratorName);
     public delegate void ServerProjectChangedEventHandler();
 }

@@ -12,10 +12,10 @@ namespace Titanium.RIAGenerator.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            bool isgenerated = ((GenerationMode)value == GenerationMode.Debug) ? true : false;
+            bool isDebug = ((GenerationMode)value == GenerationMode.Debug) ? true : false;
             string param = parameter as string;
-            if (param != null && param == "Invert") return !isgenerated;
-            return isgenerated;
+            if (param != null && param == "Invert") return !isDebug;
+            return isDebug;
         }
 
         /// <summary>

@@ -49,10 +49,10 @@ namespace Titanium.RIAGenerator.Generator
         {
             // Replaces every occurrence of the server namespace, then restores it inside data
             // contract namespace URIs so serialised names still match the server.
-            string importStatement = base.TransformText().Replace(ServerRootNamespace, GeneratedCodeNamespace);
-            importStatement = importStatement.Replace("http://schemas.datacontract.org/2004/07/" + GeneratedCodeNamespace, "http://schemas.datacontract.org/2004/07/" + ServerRootNamespace);
-            importStatement = LocaliseAttributeErrorMessage(importStatement);
-            return importStatement;
+            string transformedText = base.TransformText().Replace(ServerRootNamespace, GeneratedCodeNamespace);
+            transformedText = transformedText.Replace("http://schemas.datacontract.org/2004/07/" + GeneratedCodeNamespace, "http://schemas.datacontract.org/2004/07/" + ServerRootNamespace);
+            transformedText = LocaliseAttributeErrorMessage(transformedText);
+            return transformedText;
         } 
         string LocaliseAttributeErrorMessage(string transformtext)
         {

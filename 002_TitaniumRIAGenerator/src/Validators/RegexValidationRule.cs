@@ -37,7 +37,7 @@ namespace Titanium.RIAGenerator.Validators
             ValidatorErrorMessage = "Validation Error";
         }
 
-        public override ValidationResult Validate(object value, CultureInfo ultureInfo)
+        public override ValidationResult Validate(object value, CultureInfo cultureInfo)
         {
             // A null value fails. Pattern must be set before Validate runs, because regex is null
             // until then.

@@ -301,7 +301,7 @@ namespace Titanium.RIAGenerator.ViewParts
 
                     mainwindow.GeneratorProjectTabControl.Items.Add(newtabitem);
 
-                    gpvm.GeneratedProjectNameChanged += (ns) => newtabitem.Header = ns;
+                    gpvm.GeneratedProjectNameChanged += (name) => newtabitem.Header = name;
                     gpvm.SelectedProjectGeneratorChanged += (i) => mainwindow.GeneratorProjectTabControl.SelectedItem = i;
                     // Removing an entry undoes all three registrations: the view model list, the
                     // tab, and the stored configuration.
