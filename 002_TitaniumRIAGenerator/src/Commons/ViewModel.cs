@@ -21,7 +21,7 @@ namespace Titanium.RIAGenerator.Commons
 			FrameworkElement frameworkElement = (FrameworkElement)System.Activator.CreateInstance(viewType);
 			if (frameworkElement != null)
 				frameworkElement.DataContext = this;
-			this.View = (TView)(object)frameworkElement;
+			this.View = (TView)frameworkElement;
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Titanium.RIAGenerator.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The value must be a boxed bool. A null or other type throws on the cast.
-            return ((bool)value) == true ? Visibility.Visible : Visibility.Hidden; 
+            return (bool)value ? Visibility.Visible : Visibility.Hidden; 
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -12,7 +12,7 @@ namespace Titanium.RIAGenerator.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            bool isDebug = ((GenerationMode)value == GenerationMode.Debug) ? true : false;
+            bool isDebug = (GenerationMode)value == GenerationMode.Debug;
             string param = parameter as string;
             if (param != null && param == "Invert") return !isDebug;
             return isDebug;

@@ -23,8 +23,7 @@ namespace Titanium.RIAGenerator.Converters
             double.TryParse(values[2].ToString(), out extentwidth);
             // Rounding to two decimals stops tiny floating errors from reporting unseen content
             // when fully scrolled.
-            bool result = Math.Round(viewportscrollingOffset + viewportwidth, 2) < Math.Round(extentwidth, 2);
-            return result;
+            return Math.Round(viewportscrollingOffset + viewportwidth, 2) < Math.Round(extentwidth, 2);
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)

@@ -222,14 +222,13 @@ namespace Titanium.RIAGenerator.ViewParts
             // a busy worker. The worker gets a snapshot of the entries, so selecting another
             // solution or adding an entry meanwhile does not change the set it generates.
             generateAllCommand = new DelegateCommand<object>(
-                new Action<object>(
                     o =>
                     {
                         backgroundWorkerGenerateCode.RunWorkerAsync(ProjectGeneratorViewModelCollection.ToList());
                         generateAllCommand.RaiseCanExecuteChanged();
                         saveAllCommand.RaiseCanExecuteChanged();
                         lockAllCommand.RaiseCanExecuteChanged();
-                    }),
+                    },
                     o => !backgroundWorkerGenerateCode.IsBusy && ProjectGeneratorViewModelCollection.Any(
                         (pg) => !pg.IsLocked && !pg.IsDirty));
 

@@ -468,7 +468,7 @@ namespace Titanium.RIAGenerator.ViewParts
             ServerProject = ProjectGeneratorElement.ServerProject;
             ServerRootNamespace = ProjectGeneratorElement.ServerRootNamespace;
             // Any stored value other than "Debug" is loaded as Release.
-            AssemblyGeneratedMode = (GenerationMode)(ProjectGeneratorElement.AssemblyGeneratedMode == "Debug" ? GenerationMode.Debug : GenerationMode.Release);
+            AssemblyGeneratedMode = ProjectGeneratorElement.AssemblyGeneratedMode == "Debug" ? GenerationMode.Debug : GenerationMode.Release;
             GeneratedCodeLastFolder="DomainContext";
             LastGeneratedDate = ProjectGeneratorElement.LastGeneratedDate;
             IsLocked = ProjectGeneratorElement.IsLocked;
@@ -816,7 +816,7 @@ namespace Titanium.RIAGenerator.ViewParts
         {
 
             this.backgroundWorker = new BackgroundWorker();
-            this.backgroundWorker.DoWork += new DoWorkEventHandler(GenerateCode);
+            this.backgroundWorker.DoWork += GenerateCode;
             this.backgroundWorker.ProgressChanged += (s, e) => { BackgroundWorkerCurrentProgress = e.ProgressPercentage; };
             this.backgroundWorker.RunWorkerCompleted += (oo, ee) =>
             {

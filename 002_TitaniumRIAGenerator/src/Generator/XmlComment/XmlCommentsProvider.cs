@@ -27,8 +27,7 @@ namespace Titanium.RIAGenerator.Generator.XmlComment
 
             using (var reader = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
-                var baseRes = XElement.Load(reader);
-                comments = baseRes;
+                comments = XElement.Load(reader);
             }
         }
        
@@ -36,7 +35,7 @@ namespace Titanium.RIAGenerator.Generator.XmlComment
         {
             // Names are compared case-insensitively, and the first matching member wins.
             return comments.Descendants("member")
-                           .Where(x => string.Compare(x.Attributes("name").FirstOrDefault().Value.ToString(), name, true) == 0)
+                           .Where(x => string.Compare(x.Attributes("name").FirstOrDefault().Value, name, true) == 0)
                            .FirstOrDefault();
         }
 
@@ -48,7 +47,7 @@ namespace Titanium.RIAGenerator.Generator.XmlComment
         private string PrintInnerXml(XElement element)
         {
             string[] lines = element.Nodes()
-                                    .Aggregate(string.Empty, (s, node) => s += node.ToString())
+                                    .Aggregate(string.Empty, (s, node) => s + node.ToString())
                                     .Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
             var builder = new StringBuilder();
